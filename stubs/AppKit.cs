@@ -43,15 +43,23 @@ namespace TELTATRO.AppKit
 		// A click flips the item's check when the editor handles it and it is not aborted.
 		internal virtual ToolStripItem CreateItem(Editor editor, bool inMenu)
 		{
-			ToolStripButton button = new ToolStripButton(Label) { Tag = this };
-			ToolStripMenuItem menuItem = new ToolStripMenuItem(Label) { Tag = this };
-			ToolStripItem item = inMenu ? (ToolStripItem)menuItem : button;
+			ToolStripItem item = inMenu ? (ToolStripItem)new ToolStripMenuItem(Label) : new ToolStripButton(Label);
+			ToolStripButton button = item as ToolStripButton;
+			ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+			item.Tag = this;
 			item.Click += (sender, e) =>
 			{
-				CommandContext cc = new CommandContext(this) { Checked = inMenu ? menuItem.Checked : button.Checked };
+				CommandContext cc = new CommandContext(this) { Checked = button?.Checked ?? menuItem.Checked };
 				if (editor.OnCommand(cc) && !cc.Aborted)
 				{
-					button.Checked = menuItem.Checked = !cc.Checked;
+					if (button != null)
+					{
+						button.Checked = !cc.Checked;
+					}
+					else
+					{
+						menuItem.Checked = !cc.Checked;
+					}
 				}
 			};
 			return item;
