@@ -178,8 +178,15 @@ namespace TELTATRO.AppKit
 		}
 	}
 
-	public interface IResponderController { bool OnCommand(CommandContext cc); }
-	public interface IEditorLoader { Editor CreateEditor(IUrl url); }
+	public interface IResponderController
+	{
+		bool OnCommand(CommandContext cc);
+	}
+
+	public interface IEditorLoader
+	{
+		Editor CreateEditor(IUrl url);
+	}
 
 	public class Pane { }
 	public interface IPaneView { }

@@ -16,7 +16,9 @@ namespace TELTATRO.CoreKit
 		public static readonly Dictionary<(string, string, int), string> Translations = new Dictionary<(string, string, int), string>();
 		public static readonly StringList Languages = new StringList { CultureInfo.CurrentUICulture.TwoLetterISOLanguageName };
 
-		protected StringManager() { }
+		protected StringManager()
+		{
+		}
 
 		public static string Get(Type type, int id, string s) => Get(Languages, type, id, s);
 

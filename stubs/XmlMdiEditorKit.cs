@@ -179,12 +179,21 @@ namespace TELTATRO.XmlMdiEditorKit
 		protected void BuildHelpMenu(MenuStrip menu) => new HelpContentsCommand().AddTo(this, AddMenu(menu, "Help"));
 
 		protected virtual void BuildViewMenuItems(ToolStripMenuItem menu) => AddStandardViewMenuItems(menu);
-		protected virtual void BuildFormatMenuItems(ToolStripMenuItem menu) { }
+
+		protected virtual void BuildFormatMenuItems(ToolStripMenuItem menu)
+		{
+		}
+
 		protected virtual void BuildToolsMenuItems(ToolStripMenuItem menu) => AddStandardToolsMenuItems(menu);
 		protected virtual void BuildDebugMenuItems(ToolStripMenuItem menu) => new DebugOpenTestFilesCommand().AddTo(this, menu);
 
 		// The host's standard view and tools items are not rebuilt.
-		protected void AddStandardViewMenuItems(ToolStripMenuItem menu) { }
-		protected void AddStandardToolsMenuItems(ToolStripMenuItem menu) { }
+		protected void AddStandardViewMenuItems(ToolStripMenuItem menu)
+		{
+		}
+
+		protected void AddStandardToolsMenuItems(ToolStripMenuItem menu)
+		{
+		}
 	}
 }
