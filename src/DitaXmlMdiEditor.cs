@@ -158,7 +158,7 @@ namespace TELTATRO.DitaXmlEditorKit
 			BuildViewMenu(menu);
 			BuildInsertMenu(menu);
 			BuildFormatMenu(menu);
-			BuildSchematMenu(menu);
+			BuildSchemaMenu(menu);
 			BuildToolsMenu(menu);
 			BuildTableMenu(menu);
 			BuildWindowMenu(menu);
@@ -168,7 +168,7 @@ namespace TELTATRO.DitaXmlEditorKit
 		/// <summary>
 		/// Virtual so a subclass can replace or drop the schema menu.
 		/// </summary>
-		protected virtual void BuildSchematMenu(MenuStrip menu)
+		protected virtual void BuildSchemaMenu(MenuStrip menu)
 		{
 			new MenuSchemaCommand().AddTo(this, menu);
 		}
