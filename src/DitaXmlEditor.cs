@@ -68,9 +68,7 @@ namespace TELTATRO.DitaXmlEditorKit {
 						topicNode, elementName, null);
 				// Insertion runs as one named operation, so it is recorded as a single change.
 				Operation operation = CurrentView.StartOperation(EditorStrings.Get(2, "Create Related Links"));
-				InsertNodeTextChange change = new InsertNodeTextChange(
-						topicNode, node, insertIndex);
-				operation.AddChange(change);
+				operation.AddChange(new InsertNodeTextChange(topicNode, node, insertIndex));
 				operation.Run();
 				// Looked up again because the box only exists once the operation has changed the
 				// document.

@@ -113,14 +113,10 @@ namespace TELTATRO.DitaXmlEditorKit
 		/// </summary>
 		protected override void BuildToolStrips1()
 		{
-			DitaQuickFormatCustomToolStrip quickFormatStrip = new DitaQuickFormatCustomToolStrip(this);
-			DockTool(quickFormatStrip, DockStyle.Top);
-			DitaBlockFormatCustomToolStrip blockFormatStrip = new DitaBlockFormatCustomToolStrip(this);
-			DockTool(blockFormatStrip, DockStyle.Top);
-			DitaTextFormatCustomToolStrip textFormatStrip = new DitaTextFormatCustomToolStrip(this);
-			DockTool(textFormatStrip, DockStyle.Top);
-			DitaDocumentFormatCustomToolStrip documentFormatStrip = new DitaDocumentFormatCustomToolStrip(this);
-			DockTool(documentFormatStrip, DockStyle.Top);
+			DockTool(new DitaQuickFormatCustomToolStrip(this), DockStyle.Top);
+			DockTool(new DitaBlockFormatCustomToolStrip(this), DockStyle.Top);
+			DockTool(new DitaTextFormatCustomToolStrip(this), DockStyle.Top);
+			DockTool(new DitaDocumentFormatCustomToolStrip(this), DockStyle.Top);
 
 			BuildStandardToolStrip();
 			// The bottom strip is built only when the base class reports support for it.
@@ -129,8 +125,7 @@ namespace TELTATRO.DitaXmlEditorKit
 				BuildStandardBottomToolStrip();
 			}
 
-			TextReviewCustomToolStrip reviewStrip = new TextReviewCustomToolStrip(this);
-			DockTool(reviewStrip, DockStyle.None);
+			DockTool(new TextReviewCustomToolStrip(this), DockStyle.None);
 		}
 		protected override void BuildStandardToolStripItems(ToolStrip strip)
 		{
