@@ -41,12 +41,12 @@ namespace TELTATRO.DitaXmlEditorKit {
 			}
 			// The root box's source element is the topic; related-links is inserted as a child of
 			// it.
-			XmlNode topicNode = ((BaseBox)CurrentLayout.RootBox).SourceElement;
+			XmlNode topicNode = CurrentLayout.RootBox.SourceElement;
 			// Stays -1 when the layout has no body box. Otherwise it is the position just after
 			// the body element.
 			int insertIndex = -1;
 			string elementName = "related-links";
-			IParentBox relatedLinksBox = CurrentLayout.LookupDescendent(elementName) as IParentBox;
+			IParentBox relatedLinksBox = CurrentLayout.LookupDescendent(elementName);
 			if (relatedLinksBox == null)
 			{
 				// Creating the element needs user consent. Declining aborts the command but still
@@ -60,7 +60,7 @@ namespace TELTATRO.DitaXmlEditorKit {
 				if (CurrentLayout.BodyBox != null)
 				{
 					insertIndex = XmlNodeWrapper.GetChildIndex(
-							((ITextApiBox)CurrentLayout.BodyBox).SourceElement) + 1;
+							CurrentLayout.BodyBox.SourceElement) + 1;
 				}
 				// The new node is built from the layout's CSS rules for the element name, not from
 				// a hard-coded template.
@@ -72,7 +72,7 @@ namespace TELTATRO.DitaXmlEditorKit {
 				operation.Run();
 				// Looked up again because the box only exists once the operation has changed the
 				// document.
-				relatedLinksBox = CurrentLayout.LookupDescendent(elementName) as IParentBox;
+				relatedLinksBox = CurrentLayout.LookupDescendent(elementName);
 			}
 			if (CurrentLayout.BodyBox != null)
 			{

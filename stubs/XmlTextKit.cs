@@ -9,7 +9,7 @@ using TELTATRO.XmlTextApi;
 
 namespace TELTATRO.XmlTextKit
 {
-	public class BaseBox : ITextApiBox, IParentBox
+	public class BaseBox : IParentBox
 	{
 		public BaseBox(XmlNode source)
 		{
