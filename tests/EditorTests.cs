@@ -23,7 +23,7 @@ namespace TELTATRO.DitaXmlEditorKit.Tests
 		private readonly Timer mTimer = new Timer { Interval = 200 };
 		private DitaXmlMdiEditor mMain;
 		private DialogResult mAnswer = DialogResult.OK;
-		private int mBoxes;
+		private int mMessageBoxes;
 
 		// Answers each message box with mAnswer, counting them.
 		public EditorTests()
@@ -33,7 +33,7 @@ namespace TELTATRO.DitaXmlEditorKit.Tests
 				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
 				if (box != null)
 				{
-					mBoxes++;
+					mMessageBoxes++;
 					box.DialogResult = mAnswer;
 				}
 			};
@@ -116,7 +116,7 @@ namespace TELTATRO.DitaXmlEditorKit.Tests
 		public void MalformedFileGetsMessageAndOpensNothing()
 		{
 			Start(Write("bad.dita", "<topic>"));
-			Assert.Equal(1, mBoxes);
+			Assert.Equal(1, mMessageBoxes);
 			Assert.Empty(mMain.MdiChildren);
 		}
 
@@ -155,7 +155,7 @@ namespace TELTATRO.DitaXmlEditorKit.Tests
 			item.PerformClick();
 			Assert.Equal(new[] { true, false }, Unfolded(editor));
 			Assert.False(item.Checked);
-			Assert.Equal(2, mBoxes);
+			Assert.Equal(2, mMessageBoxes);
 			// File > Save writes it.
 			Item<FileSaveCommand>("File").PerformClick();
 			XmlDocument saved = new XmlDocument();
@@ -168,7 +168,7 @@ namespace TELTATRO.DitaXmlEditorKit.Tests
 		{
 			DitaXmlEditor editor = StartWithTopic("<concept id='c'><conbody><p/></conbody><related-links><link/></related-links></concept>");
 			RelatedLinks.PerformClick();
-			Assert.Equal(0, mBoxes);
+			Assert.Equal(0, mMessageBoxes);
 			Assert.Equal("conbody related-links", Names(editor.CurrentLayout.Document.DocumentElement));
 			Assert.Equal(new[] { false, true }, Unfolded(editor));
 		}
